@@ -32,7 +32,7 @@ namespace Mahjong
                 {
                     Debug.Log("zalogowano do googleplay");
                     Settings.GS.GPsuccess = true;
-
+                    ShowSelectUI();
                 }
                 else
                 {
