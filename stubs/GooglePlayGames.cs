@@ -124,7 +124,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public class SavedGameClient : ISavedGameClient
     {
-        public static List<Slot> slots = new List<Slot>();
+        private static List<Slot> slots = new List<Slot>();
 
         private Slot Find(string filename)
         {
