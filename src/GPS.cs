@@ -120,15 +120,14 @@ namespace Mahjong
         }
 
         /// <summary>
-        /// Screen.width / 1024 is integer division, so the read height is 700 times a whole number;
-        /// a 2048 wide screen gives 1400.
+        /// Reads the lower left 1024x700 of the screen, or as much of it as the screen holds.
         /// </summary>
         public Texture2D getScreenshot()
         {
             // Create a 1024x700 texture screenshot
             Texture2D screenShot = new Texture2D(1024, 700);
             // Read screen contents into the texture
-            screenShot.ReadPixels(new Rect(0, 0, Screen.width, (Screen.width / 1024) * 700), 0, 0);
+            screenShot.ReadPixels(new Rect(0, 0, Math.Min(Screen.width, 1024), Math.Min(Screen.height, 700)), 0, 0);
             return screenShot;
         }
 

@@ -88,8 +88,14 @@ namespace UnityEngine
 
     public struct Rect
     {
+        public float x, y, width, height;
+
         public Rect(float x, float y, float width, float height)
         {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
         }
     }
 
@@ -103,15 +109,21 @@ namespace UnityEngine
             this.height = height;
         }
 
-        // bez renderera nie ma czego czytać
+        public Rect read;
+
+        // bez renderera nie ma czego czytać: sprawdza tylko granice ekranu i tekstury
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (source.x + source.width > Screen.width || source.y + source.height > Screen.height
+                || destX + source.width > width || destY + source.height > height)
+                throw new System.ArgumentException("ReadPixels out of bounds");
+            read = source;
         }
     }
 
     public static class Screen
     {
-        public static int width = 1024;
+        public static int width = 1024, height = 768;
     }
 
     public static class Social

@@ -67,5 +67,12 @@ public class GPSTests
         UnityEngine.Texture2D shot = new GPS().getScreenshot();
         Assert.Equal(1024, shot.width);
         Assert.Equal(700, shot.height);
+
+        // a narrow screen reads all of its width, a wide one no more than the texture
+        UnityEngine.Screen.width = 720;
+        Assert.Equal(700, new GPS().getScreenshot().read.height);
+        UnityEngine.Screen.width = 2048;
+        Assert.Equal(1024, new GPS().getScreenshot().read.width);
+        UnityEngine.Screen.width = 1024;
     }
 }
