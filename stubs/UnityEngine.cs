@@ -88,12 +88,10 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
 
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
@@ -111,12 +109,11 @@ namespace UnityEngine
 
         public Rect read;
 
-        // bez renderera nie ma czego czytać: sprawdza tylko granice ekranu i tekstury
+        // bez renderera nie ma czego czytać: sprawdza tylko, czy odczyt od (0,0) mieści się w ekranie i teksturze
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            if (source.x + source.width > Screen.width || source.y + source.height > Screen.height
-                || destX + source.width > width || destY + source.height > height)
-                throw new System.ArgumentException("ReadPixels out of bounds");
+            if (source.width > Math.Min(Screen.width, width) || source.height > Math.Min(Screen.height, height))
+                throw new ArgumentException("ReadPixels out of bounds");
             read = source;
         }
     }
