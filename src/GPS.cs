@@ -9,8 +9,6 @@ namespace Mahjong
 {
     public class GPS
     {
-        private static Action<bool> eo;
-
         public GPS()
         {
             // EnableSavedGames is needed for the PlayGamesPlatform.Instance.SavedGame calls below,
