@@ -220,7 +220,7 @@ namespace Mahjong
                     liczba++;
                 }
             }
-            if (br == sprw[liczba - 1]) return true; else return false;
+            return br == sprw[liczba - 1];
         }
 
         /// <summary>
@@ -233,11 +233,7 @@ namespace Mahjong
             {
                 // A null slot in BrickSet makes the predicate throw, and the catch turns that into
                 // the same null result as no match.
-                OneBrick go = Array.Find(BrickSet, delegate(OneBrick b) { return b.iID == id; });
-                if (go != null)
-                    return go;
-                else
-                    return null;
+                return Array.Find(BrickSet, delegate(OneBrick b) { return b.iID == id; });
             }
             catch (NullReferenceException e)
             {
@@ -252,12 +248,10 @@ namespace Mahjong
         public bool CompareSelectedBricks(OneBrick bSelected0, OneBrick bSelected1)
         {
             int stop = 0;
-            int p0 = 0;
-            int p1 = 0;
                 // iLP serves as the brick's index in BrickSet, and neighbours at iLP-1 and iLP+1
                 // are kept within 0 to init_count-1.
-                p0 = bSelected0.iLP;
-                p1 = bSelected1.iLP;
+                int p0 = bSelected0.iLP;
+                int p1 = bSelected1.iLP;
 
                 if (bSelected0.iKoledzy < 2) stop++;
                 if (bSelected1.iKoledzy < 2) stop++;
@@ -274,9 +268,7 @@ namespace Mahjong
                     BrickSet[p0].isDead = true;
                     BrickSet[p1].isDead = true;
                     RemovePair(bSelected0.iTyp);
-                    if(Settings.DebugON) Debug.Log(ToString() + "Compare bricks: stop= " + stop.ToString() + "");
-                    
-                    p0 = 0; p1 = 0;
+                    if(Settings.DebugON) Debug.Log(ToString() + "Compare bricks: stop= " + stop.ToString());
                     return true;
                 }
                 if(Settings.DebugON) Debug.Log(ToString() + "Compare bricks: stop= " + stop.ToString());
@@ -288,13 +280,11 @@ namespace Mahjong
         /// </summary>
         public void KillThemAll()
         {
-            int count = 0;
             for (int i = 0; i < init_count; i++)
             {
                 // Only scene objects are destroyed, and isDead stays as it was, so BrickSetCount
                 // still counts these bricks.
                 UnityEngine.Object.Destroy(BrickSet[i].gBrick);
-                count++;
             }
         }
       
