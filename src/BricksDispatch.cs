@@ -121,8 +121,8 @@ namespace Mahjong
             // bricks, sprw holds 4 and the method returns 2.
             for (int i = 0; i < used_parents; i++)
             {
-                List<OneBrick> gg = SzukajPary(i);
-                if (gg != null) sprw.AddRange(gg);
+                List<OneBrick> para = SzukajPary(i);
+                if (para != null) sprw.AddRange(para);
             }
             foreach (OneBrick br in sprw)
             {
